@@ -1,0 +1,33 @@
+namespace WordToCHM
+{
+	internal class VerifySoft
+	{
+        public static void Verify()
+        {
+            VerifyClass vc = new VerifyClass();
+            if (vc.Enabled && vc.ExecVerify)
+            {
+                if (Config.IsReg)
+                {
+                    try
+                    {
+                        if (vc.LicenseState == LicenseState.const_0 || (int)vc.LicenseState == 0)
+                        {
+                            Config.IsReg = false;
+                            Config.InvalidLicense = true;
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+                else
+                {
+                    Config.SNLicense = false;
+                    Config.IsReg = false;
+                    Config.InvalidLicense = true;
+                }
+            }
+        }
+    }
+}
