@@ -3,7 +3,7 @@ using Microsoft.Office.Interop.Word;
 using System.Text;
 using WelbeVan;
 using Microsoft.Office.Core;
-using Word2HTML;
+using static WelbeVan.Word2HTML;
 
 namespace WelbeVan
 {

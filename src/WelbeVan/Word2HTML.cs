@@ -8,7 +8,7 @@ using System.IO;
 using System.Data;
 using System.Management;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -1120,9 +1120,9 @@ namespace WelbeVan
                 // Table names become the root element names in the XML files written below.
                 dtSection.TableName = "section";
 
-                DataTable dtHF = new DataTable();
+                DataTable dtHF = new DataTable("header");
                 string hfPath = Config.TempPath + "doc.files/header.htm";
-                // Without a header file the header table stays empty and has no name.
+                // Without a header file the header table stays empty.
                 if (File.Exists(hfPath))
                 {
                     dtHF = HeaderAndFooter.GetHeaderFooter(hfPath, com);//获取页眉页脚文本表->

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Threading;
 
 
-namespace WordToCHM
+namespace WordToCHM.UI
 {
     public class Reg : Form
     {
@@ -134,12 +134,12 @@ namespace WordToCHM
         public Reg()
         {
             InitializeComponent();
-            this.Text = Rs.Reg.String_0;
-            gbxRegInfo.Text = Rs.Reg.String_0;
-            labMacCode.Text = Rs.Reg.String_1;
-            labLicenseKey.Text = Rs.Reg.String_2;
-            linkBuy.Text = Rs.Reg.String_3;
-            btnReg.Text = Rs.Reg.String_4;
+            this.Text = Rs.Reg.RegistrationInfo;
+            gbxRegInfo.Text = Rs.Reg.RegistrationInfo;
+            labMacCode.Text = Rs.Reg.MachineCode;
+            labLicenseKey.Text = Rs.Reg.LicenseCode;
+            linkBuy.Text = Rs.Reg.HowToBuy;
+            btnReg.Text = Rs.Reg.Register;
             if (Config.Language == Language.en)
             {
                 labMacCode.Visible = false;

@@ -475,7 +475,7 @@ namespace WordToCHM
                 settings.Rows.Add(row);
                 row = settings.NewRow();
                 row[0] = "CoverName";
-                row[1] = Rs.Default.String_33;
+                row[1] = Rs.Default.CoverNameContent;
                 settings.Rows.Add(row);
                 row = settings.NewRow();
                 row[0] = "ShowHearder";
@@ -499,7 +499,7 @@ namespace WordToCHM
                 settings.Rows.Add(row);
                 row = settings.NewRow();
                 row[0] = "RelatedTopicsName";
-                row[1] = Rs.Default.String_41;
+                row[1] = Rs.Default.RelatedTopicsNameContent;
                 settings.Rows.Add(row);
                 row = settings.NewRow();
                 row[0] = "CopyrightIndex";

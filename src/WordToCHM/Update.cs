@@ -11,7 +11,7 @@ using System.Web.Security;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 
-namespace WordToCHM
+namespace WordToCHM.UI
 {
     public class Update : Form
     {
@@ -168,10 +168,10 @@ namespace WordToCHM
         }
         private void Update_Load(object sender, EventArgs e)
         {
-            this.Text = Rs.Update.String_0;
-            labTotalBar.Text = Rs.Update.String_6;
-            labCBar.Text = Rs.Update.String_7;
-            btnStartUpdate.Text = Rs.Update.String_8;
+            this.Text = Rs.Update.FormTitle;
+            labTotalBar.Text = Rs.Update.TotalProgress;
+            labCBar.Text = Rs.Update.Current;
+            btnStartUpdate.Text = Rs.Update.StartUpdate;
             switch (Config.Language)
             {
                 case Language.en:
@@ -220,7 +220,7 @@ namespace WordToCHM
         /// </summary>
         private void testServer()
         {
-            lbxFileList.Items.Insert(0, Rs.Update.String_1);
+            lbxFileList.Items.Insert(0, Rs.Update.ConnectingServer);
             try
             {
                 string appPath = Application.StartupPath + "\\";
@@ -263,15 +263,15 @@ namespace WordToCHM
                 lbxFileList.Items.RemoveAt(0);
                 if (files.Count > 0)
                 {
-                    lbxFileList.Items.Insert(0, Rs.Update.String_2);
+                    lbxFileList.Items.Insert(0, Rs.Update.FilesToUpdate);
                     btnStartUpdate.Enabled = true;
                 }
-                else { lbxFileList.Items.Add(Rs.Update.String_3); }
+                else { lbxFileList.Items.Add(Rs.Update.AlreadyLatest); }
 
             }
             catch (Exception ex)
             {
-                lbxFileList.Items.Add(Rs.Update.String_5 + ex.Message);
+                lbxFileList.Items.Add(Rs.Update.Error + ex.Message);
             }
 
         }
@@ -293,7 +293,7 @@ namespace WordToCHM
                 {
                     Directory.CreateDirectory(localpath);
                 }
-                labFileName.Text = Rs.Update.String_9 + Filter(url);
+                labFileName.Text = Rs.Update.DownloadFile + Filter(url);
                 DownFile(string.Format("{0}/update1.1/files/", serviceUrl) + url.Replace("\\", "/"), path + url);
                 url = Filter(url);
 
@@ -309,7 +309,7 @@ namespace WordToCHM
                 File.Move(path + url, Application.StartupPath + "\\" + url);
                 totalBar.Value = i + 1;
             }
-            MessageBox.Show(Rs.Update.String_4);
+            MessageBox.Show(Rs.Update.UpdateSucceeded);
             this.CloseExit = false;
             Application.Restart();
             if (Exit) Environment.Exit(0);

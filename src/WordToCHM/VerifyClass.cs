@@ -13,9 +13,9 @@ namespace WordToCHM
         private bool execVerify = false;
         private bool existNewVersion = false;
         private bool forceUpdate = false;
-        private LicenseDisableCode licenseDisableCode = LicenseDisableCode.const_0;
-        private LicenseState licenseState = LicenseState.const_0;
-        private LicenseType licenseType = LicenseType.const_0;
+        private LicenseDisableCode licenseDisableCode = LicenseDisableCode.无效许可;
+        private LicenseState licenseState = LicenseState.许可状态未知;
+        private LicenseType licenseType = LicenseType.Default;
         private string newVersion = "";
         private bool tipsUpdate = false;
 

@@ -11,7 +11,7 @@ namespace WordToCHM
                 {
                     try
                     {
-                        if (vc.LicenseState == LicenseState.const_0 || (int)vc.LicenseState == 0)
+                        if (vc.LicenseState == LicenseState.许可状态未知 || (int)vc.LicenseState == 0)
                         {
                             Config.IsReg = false;
                             Config.InvalidLicense = true;
