@@ -110,7 +110,7 @@ namespace WelbeVan
 					string img = m.Groups["img"].Value;
 					if (!high_quality_images) return img;
 					Match size = Regex.Match(m.Value, @"(?i)style='[^']*?(?<w>width:[\d.]+\w+);\s*(?<h>height:[\d.]+\w+)");
-					string style = size.Success ? String.Format(" style='{0};{1}'", size.Groups["w"].Value, size.Groups["h"].Value) : "";
+					string style = size.Success && !original_image_size ? String.Format(" style='{0};{1}'", size.Groups["w"].Value, size.Groups["h"].Value) : "";
 					return String.Format("<img src=\"{0}\"{1}>", m.Groups["src"].Value, style);
 				});
 			if (original_image_size)

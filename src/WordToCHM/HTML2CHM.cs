@@ -334,8 +334,8 @@ namespace WordToCHM
                 html = Regex.Replace(html, Regex.Escape(Word2HTML.mySplit.NumberStart) + "[\\s\\S]*?" + Regex.Escape(Word2HTML.mySplit.NumberEnd), "");
             if (prefix != "")
             {
-                html = Regex.Replace(html, @"(?i)(href\s*=\s*[""']?)(\d+\.html)", "$1" + prefix + "$2");
-                html = Regex.Replace(html, @"(?i)([""'=])doc\.files/", "$1" + prefix + "doc.files/");
+                html = Regex.Replace(html, @"(?i)(href\s*=\s*[""']?)(\d+\.html)", "${1}" + prefix + "${2}");
+                html = Regex.Replace(html, @"(?i)([""'=])doc\.files/", "${1}" + prefix + "doc.files/");
             }
             return html;
         }
@@ -413,7 +413,7 @@ namespace WordToCHM
             }
             foreach (string dir in Directory.GetDirectories(templatePath))
                 CopyDirectory(dir, Path.Combine(path, Path.GetFileName(dir)));
-            foreach (string dir in Directory.GetDirectories(workPath))
+            foreach (string dir in Directory.GetDirectories(workPath, "*doc.files"))
                 CopyDirectory(dir, Path.Combine(path, Path.GetFileName(dir)));
             if (!String.IsNullOrEmpty(Config.WordOptions.AttachmentPath) && Directory.Exists(Config.WordOptions.AttachmentPath))
                 CopyDirectory(Config.WordOptions.AttachmentPath, Path.Combine(path, Path.GetFileName(Config.WordOptions.AttachmentPath.TrimEnd('\\', '/'))));

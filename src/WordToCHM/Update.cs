@@ -380,7 +380,7 @@ namespace WordToCHM.UI
         private static bool IsUnderFolder(string baseDir, string relativePath)
         {
             string root = Path.GetFullPath(baseDir);
-            if (!root.EndsWith("\\")) root += "\\";
+            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString())) root += Path.DirectorySeparatorChar;
             string full = Path.GetFullPath(Path.Combine(root, relativePath));
             return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }

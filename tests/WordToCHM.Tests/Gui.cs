@@ -26,7 +26,6 @@ namespace WordToCHM.Tests
         /// </summary>
         public static Default OpenMain(string file = null)
         {
-            Application.ThreadException += (s, e) => System.IO.File.AppendAllText("/tmp/dbg.txt", e.Exception + "\n");
             Default form = new Default(file);
             form.Show();
             Application.DoEvents();
@@ -53,8 +52,10 @@ namespace WordToCHM.Tests
                 {
                     if (f.GetType().Name.Contains("MessageBox"))
                     {
-                        foreach (Control c in f.Controls) texts.Add(c.Text);
-                        f.DialogResult = result;
+                        FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        texts.Add(text == null ? f.Text : (string)text.GetValue(f));
+                        foreach (Button b in (Button[])f.GetType().GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f))
+                            if (b != null && b.Text == result.ToString()) b.PerformClick();
                         break;
                     }
                 }

@@ -21,7 +21,7 @@ namespace WordToCHM.Tests
         {
             foreach (string name in new[] { "Config.xml", "help.chm", "Language", "Templates", "music" })
                 Add(Path.Combine(Source, name), Path.Combine(Application.StartupPath, name));
-            foreach (string name in new[] { "Settings.xml", "Copyright.xml", "Template.xml", "update" })
+            foreach (string name in new[] { "Settings.xml", "Copyright.xml", "copyright.xml", "Template.xml", "template.xml", "update" })
                 added.Add(Path.Combine(Application.StartupPath, name));
         }
 
