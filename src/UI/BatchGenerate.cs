@@ -182,6 +182,26 @@ namespace WordToCHM.UI
         }
 
         /// <summary>
+        /// 用主窗口的选项设置 Config：标题为 title，目标 CHM 或 Web 目录放在 folder 中，已有的目标先删除；
+        /// 删除失败时返回 false。结果不逐个打开。
+        /// </summary>
+        internal static bool Configure(Default owner, string folder, string title)
+        {
+            owner.Configuration();
+            Config.endShowFile = false;
+            Config.LayerCount = Settings.LayerCount;
+            Config.CHMOptions.Title = Config.WebOptions.Title = title;
+            Config.CHMOptions.Target = Path.Combine(folder, Default.FilterCHMName(title) + ".chm");
+            Config.WebOptions.Target = Path.Combine(folder, title + ".web");
+            bool ok = true;
+            if (Config.GenerateType == GenerateType.Web)
+                Function.DeleteDirectory(Config.WebOptions.Target, ref ok);
+            else
+                Function.DeleteFile(Config.CHMOptions.Target, out ok);
+            return ok;
+        }
+
+        /// <summary>
         /// 用主窗口的选项把源文件夹中的每个 Word 文档生成为旁边的 CHM 或 Web 目录
         /// </summary>
         internal void Generate()
@@ -194,19 +214,7 @@ namespace WordToCHM.UI
             foreach (string file in files)
             {
                 labStatus.Text = Rs.BatchGenerate.ConvertingFile + Path.GetFileName(file);
-                ((Default)Owner).Configuration();
-                Config.endShowFile = false;
-                Config.LayerCount = Settings.LayerCount;
-                string name = Path.GetFileNameWithoutExtension(file);
-                Config.CHMOptions.Title = Config.WebOptions.Title = name;
-                Config.CHMOptions.Target = Path.Combine(Folder, Default.FilterCHMName(name) + ".chm");
-                Config.WebOptions.Target = Path.Combine(Folder, name + ".web");
-                bool ok = true;
-                if (Config.GenerateType == GenerateType.Web)
-                    Function.DeleteDirectory(Config.WebOptions.Target, ref ok);
-                else
-                    Function.DeleteFile(Config.CHMOptions.Target, out ok);
-                if (ok)
+                if (Configure((Default)Owner, Folder, Path.GetFileNameWithoutExtension(file)))
                     new HTML2CHM().Start(file);
             }
             if (files.Length > 0)

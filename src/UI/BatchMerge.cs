@@ -342,19 +342,8 @@ namespace WordToCHM.UI
                 string[] files = new string[lbxFiles.Items.Count];
                 for (int i = 0; i < files.Length; i++)
                     files[i] = Path.Combine(Folder, (string)lbxFiles.Items[i]);
-                ((Default)Owner).Configuration();
-                Config.endShowFile = false;
-                Config.LayerCount = Settings.LayerCount;
                 string title = tbxTitle.Text.Trim() == "" ? Path.GetFileName(Folder) : tbxTitle.Text.Trim();
-                Config.CHMOptions.Title = Config.WebOptions.Title = title;
-                Config.CHMOptions.Target = Path.Combine(Folder, Default.FilterCHMName(title) + ".chm");
-                Config.WebOptions.Target = Path.Combine(Folder, title + ".web");
-                bool ok = true;
-                if (Config.GenerateType == GenerateType.Web)
-                    Function.DeleteDirectory(Config.WebOptions.Target, ref ok);
-                else
-                    Function.DeleteFile(Config.CHMOptions.Target, out ok);
-                if (ok)
+                if (BatchGenerate.Configure((Default)Owner, Folder, title))
                 {
                     HTML2CHM h2c = new HTML2CHM();
                     h2c.Loading += delegate(object sender, HTML2CHM.LoadingEventArgs e) { labStatus.Text = e.Msg; };
