@@ -193,6 +193,33 @@ namespace WordToCHM.Tests
         }
 
         [Fact]
+        public void MainWindowAsksBeforeOverwritingAndShowsWordErrors()
+        {
+            string folder = Documents.NewFolder();
+            string doc = Path.Combine(folder, "missing.docx");
+            File.WriteAllText(Path.Combine(folder, "missing.chm"), "old");
+            Default form = Gui.OpenMain(doc);
+            try
+            {
+                Button generate = Gui.Find<Button>(form, "btnGenerate");
+                List<string> asked = Gui.Answer(DialogResult.Cancel, () => generate.PerformClick());
+                Assert.Equal(new[] { Rs.Msg.TargetFileExistsOverwrite }, asked);
+                Assert.Equal("old", File.ReadAllText(Path.Combine(folder, "missing.chm")));
+
+                List<string> shown = Gui.Answer(DialogResult.OK, () =>
+                {
+                    generate.PerformClick();
+                    Gui.WaitFor(() => generate.Enabled, 60);
+                });
+                Assert.Equal(Rs.Msg.TargetFileExistsOverwrite, shown[0]);
+                Assert.False(File.Exists(Path.Combine(folder, "missing.chm")));
+                Assert.StartsWith(Rs.Msg.WordInternalError, shown[1]);
+                Assert.True(generate.Enabled);
+            }
+            finally { Gui.Close(form); }
+        }
+
+        [Fact]
         public void LanguageAndEncodingListsStartWithAuto()
         {
             Assert.Equal(new object[] { 0, Rs.Auto }, new[] { HTML2CHM.GetLangs().Rows[0]["LCID"], HTML2CHM.GetLangs().Rows[0]["DisplayName"] });
