@@ -17,7 +17,7 @@ namespace WordToCHM.Tests
         /// <summary>
         /// The main window's default options, the project files kept beside the CHM.
         /// </summary>
-        public static void Defaults(string doc)
+        internal static void Defaults(string doc)
         {
             Config.Language = Language.en;
             Rs.Initialize();
@@ -55,7 +55,7 @@ namespace WordToCHM.Tests
             Config.UI = false;
         }
 
-        public static string Generate(string doc, List<string> messages = null)
+        internal static string Generate(string doc, List<string> messages = null)
         {
             string target = null;
             HTML2CHM h2c = new HTML2CHM();
@@ -65,7 +65,7 @@ namespace WordToCHM.Tests
             return target;
         }
 
-        public static string Project(string chm, string file)
+        internal static string Project(string chm, string file)
         {
             string name = Path.GetFileNameWithoutExtension(chm);
             return File.ReadAllText(Path.Combine(Path.GetDirectoryName(chm), name + "_project", file));
@@ -74,7 +74,7 @@ namespace WordToCHM.Tests
         /// <summary>
         /// The contents tree of a kept .hhc: each entry's depth and name, in order.
         /// </summary>
-        public static List<string> Tree(string chm)
+        internal static List<string> Tree(string chm)
         {
             List<string> tree = new List<string>();
             int depth = -1;
