@@ -184,14 +184,14 @@ namespace WordToCHM
                         topics.AddRange(doc.Topics);
                         continue;
                     }
+                    // 文档的封面页是它的顶层项的页面
                     Topic entry = new Topic();
-                    entry.Title = Path.GetFileNameWithoutExtension(fileNames[i]);
-                    if (doc.Topics.Count > 0 && doc.Topics[0].Children.Count == 0 && doc.Topics[0].File == (i + 1) + "_1.html")
+                    if (doc.Topics.Count > 0 && doc.Topics[0].File == (i + 1) + "_1.html")
                     {
-                        entry.File = doc.Topics[0].File;
-                        entry.Html = doc.Topics[0].Html;
+                        entry = doc.Topics[0];
                         doc.Topics.RemoveAt(0);
                     }
+                    entry.Title = Path.GetFileNameWithoutExtension(fileNames[i]);
                     entry.Children.AddRange(doc.Topics);
                     topics.Add(entry);
                 }
