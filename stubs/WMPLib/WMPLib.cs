@@ -6,17 +6,11 @@ namespace WMPLib
     public enum WMPPlayState
     {
         wmppsUndefined = 0,
-        wmppsStopped = 1,
         wmppsPlaying = 3
     }
 
     public class WindowsMediaPlayerClass
     {
-        /// <summary>
-        /// Every player that play() was called on, newest last; lets a run see what was played.
-        /// </summary>
-        public static readonly System.Collections.Generic.List<WindowsMediaPlayerClass> Played = new System.Collections.Generic.List<WindowsMediaPlayerClass>();
-
         public string URL { get; set; }
 
         public WMPPlayState playState { get; private set; }
@@ -24,8 +18,6 @@ namespace WMPLib
         public void play()
         {
             playState = WMPPlayState.wmppsPlaying;
-            lock (Played)
-                Played.Add(this);
         }
     }
 }

@@ -52,7 +52,8 @@ namespace WordToCHM.Tests
                 Button generate = Gui.Find<Button>(main, "btnGenerate");
                 generate.PerformClick();
                 Assert.True(Gui.WaitFor(() => generate.Enabled));
-                Assert.Equal(song, WMPLib.WindowsMediaPlayerClass.Played[WMPLib.WindowsMediaPlayerClass.Played.Count - 1].URL);
+                Assert.Equal(song, main.myPlayer.URL);
+                Assert.Equal(WMPLib.WMPPlayState.wmppsPlaying, main.myPlayer.playState);
                 Assert.True(File.Exists(Path.ChangeExtension(doc, ".chm")));
             }
             finally
