@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Windows.Forms;
 
 namespace WordToCHM
@@ -11,7 +12,24 @@ namespace WordToCHM
         [STAThread]
         static void Main(string[] args)
         {
+            Encoding.RegisterProvider(new CodePages());
             Application.Run(new Default(args.Length > 0 ? args[0] : null));
+        }
+
+        /// <summary>
+        /// Windows 的代码页，Mono 缺少其中的一些（如 ISO-8859-13）；代码页 0 仍由运行时给出，这个提供者在 Mono 上取不到它
+        /// </summary>
+        internal class CodePages : EncodingProvider
+        {
+            public override Encoding GetEncoding(int codepage)
+            {
+                return codepage == 0 ? null : CodePagesEncodingProvider.Instance.GetEncoding(codepage);
+            }
+
+            public override Encoding GetEncoding(string name)
+            {
+                return CodePagesEncodingProvider.Instance.GetEncoding(name);
+            }
         }
     }
 }

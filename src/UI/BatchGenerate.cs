@@ -189,7 +189,7 @@ namespace WordToCHM.UI
         {
             owner.Configuration();
             Config.endShowFile = false;
-            Config.LayerCount = Settings.LayerCount;
+            Config.LayerCount = owner.cbxLevels.SelectedIndex;
             Config.CHMOptions.Title = Config.WebOptions.Title = title;
             Config.CHMOptions.Target = Path.Combine(folder, Default.FilterCHMName(title) + ".chm");
             Config.WebOptions.Target = Path.Combine(folder, title + ".web");
@@ -211,13 +211,18 @@ namespace WordToCHM.UI
                 labStatus.Text = Rs.Msg.SelectFolder;
             else if (files.Length == 0)
                 labStatus.Text = Rs.Msg.SelectWordDocument;
+            bool made = files.Length > 0;
             foreach (string file in files)
             {
                 labStatus.Text = Rs.BatchGenerate.ConvertingFile + Path.GetFileName(file);
+                HTML2CHM h2c = new HTML2CHM();
+                h2c.Completed += delegate(object sender, HTML2CHM.CompletedEventArgs e) { made &= e.Target != ""; };
                 if (Configure((Default)Owner, Folder, Path.GetFileNameWithoutExtension(file)))
-                    new HTML2CHM().Start(file);
+                    h2c.Start(file);
+                else
+                    made = false;
             }
-            if (files.Length > 0)
+            if (made)
                 labStatus.Text = Rs.BatchGenerate.Completed;
             btnGenerate.Enabled = true;
         }

@@ -347,8 +347,8 @@ namespace WordToCHM.UI
                 {
                     HTML2CHM h2c = new HTML2CHM();
                     h2c.Loading += delegate(object sender, HTML2CHM.LoadingEventArgs e) { labStatus.Text = e.Msg; };
+                    h2c.Completed += delegate(object sender, HTML2CHM.CompletedEventArgs e) { if (e.Target != "") labStatus.Text = Rs.BatchGenerate.Completed; };
                     h2c.Merge(files, tbxCover.Text.Trim());
-                    labStatus.Text = Rs.BatchGenerate.Completed;
                 }
             }
             btnGenerate.Enabled = true;

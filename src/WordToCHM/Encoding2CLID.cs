@@ -131,7 +131,7 @@ namespace WordToCHM
             // GetANSICodePage first and then this table gives a language identifier, for example
             // 866 -> 1251 -> 1049.
             ens = new Dictionary<int, int>();
-            ens.Add(874, 1041);
+            ens.Add(874, 1054);
             ens.Add(932, 1041);
             ens.Add(936, 2052);
             ens.Add(949, 1042);
@@ -247,7 +247,7 @@ namespace WordToCHM
             ens.Add(28597, 1032);
             ens.Add(28598, 1037);
             ens.Add(28599, 1055);
-            ens.Add(28603, 1257);
+            ens.Add(28603, 1061);
             ens.Add(28605, 1033);
             ens.Add(29001, 1033);
             ens.Add(38598, 1037);

@@ -495,6 +495,8 @@ namespace WordToCHM
             string project = Config.CHMOptions.SaveProjectFiles
                 ? Path.Combine(Path.GetDirectoryName(target), name + "_project")
                 : Path.Combine(workPath, "project");
+            // 上次保留的项目文件不进入本次项目
+            if (Directory.Exists(project)) Directory.Delete(project, true);
             Directory.CreateDirectory(project);
             Encoding pageEncoding = Encoding.GetEncoding(doc.Encoding);
             List<Topic> order = WritePages(doc, topics, project, pageEncoding);
@@ -578,7 +580,7 @@ namespace WordToCHM
                 output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
                 p.WaitForExit();
             }
-            if (!File.Exists(compiled))
+            if (!File.Exists(compiled) || new FileInfo(compiled).Length == 0)
                 throw new IOException(output);
             if (File.Exists(target)) File.Delete(target);
             if (Config.CHMOptions.SaveProjectFiles)

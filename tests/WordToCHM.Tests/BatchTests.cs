@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -23,6 +24,7 @@ namespace WordToCHM.Tests
             Default main = Gui.OpenMain();
             Gui.Find<RadioButton>(main, web ? "rbnGenerate_HTML" : "rbnGenerate_CHM").Checked = true;
             Gui.Find<CheckBox>(main, "cbxSaveProjectFiles").Checked = true;
+            main.cbxLevels.SelectedIndex = 0;
             return main;
         }
 
@@ -45,10 +47,16 @@ namespace WordToCHM.Tests
                 }
                 Assert.Equal(Rs.BatchGenerate.Completed, Gui.Find<Label>(form, "labStatus").Text);
 
+                // the main window's Levels, without a restart
                 Gui.Find<RadioButton>(main, "rbnGenerate_HTML").Checked = true;
+                main.cbxLevels.SelectedIndex = 1;
                 form.Generate();
                 foreach (string name in new[] { "alpha", "beta", "gamma" })
-                    Assert.Contains(name.Substring(0, 1).ToUpper() + " Details", File.ReadAllText(Path.Combine(folder, name + ".web", "default.html")));
+                {
+                    string index = File.ReadAllText(Path.Combine(folder, name + ".web", "default.html"));
+                    Assert.Equal(3, Regex.Matches(index, "target=\"topic\">").Count);
+                    Assert.Contains(name.Substring(0, 1).ToUpper() + " Reference</a>", index);
+                }
             }
             finally
             {
@@ -113,6 +121,17 @@ namespace WordToCHM.Tests
                 Assert.Contains("Handbook front page", GenerateTests.Project(chm, "cover.html"));
                 Assert.Contains("href=\"1_4.html#details\"", GenerateTests.Project(chm, "1_2.html"));
                 Assert.Contains("src=\"1_doc.files/gamma_html_", GenerateTests.Project(chm, "1_2.html"));
+
+                main.cbxLevels.SelectedIndex = 1;
+                Gui.Find<TextBox>(form, "tbxCover").Text = "";
+                form.Generate();
+                Assert.Equal(new[] { "0 gamma", "1 G Introduction", "1 G Reference", "0 alpha", "1 A Introduction", "1 A Reference", "0 beta", "1 B Introduction", "1 B Reference" }, GenerateTests.Tree(chm));
+
+                // a cover that does not exist: the error stays in the status, no output
+                Gui.Find<TextBox>(form, "tbxCover").Text = Path.Combine(folder, "none.html");
+                Assert.StartsWith(Rs.Msg.WordInternalError, Gui.Answer(DialogResult.OK, () => form.Generate())[0]);
+                Assert.Equal(Rs.Msg.WordInternalError, Gui.Find<Label>(form, "labStatus").Text);
+                Assert.False(File.Exists(chm));
             }
             finally
             {

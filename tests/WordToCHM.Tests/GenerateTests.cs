@@ -163,6 +163,31 @@ namespace WordToCHM.Tests
         }
 
         [Fact]
+        public void AutoLanguageOfThaiAndBalticCodePages()
+        {
+            string folder = Documents.NewFolder();
+            string doc = Path.Combine(folder, "web.htm");
+            foreach (string[] c in new[] { new[] { "windows-874", "Language=0x41e" }, new[] { "iso-8859-13", "Language=0x425" } })
+            {
+                File.WriteAllText(doc, File.ReadAllText(Documents.WebPage(folder)).Replace("charset=utf-8", "charset=" + c[0]), Encoding.GetEncoding(c[0]));
+                Defaults(doc);
+                Assert.Contains(c[1], Project(Generate(doc), "web.hhp"));
+            }
+        }
+
+        [Fact]
+        public void SecondRunWithKeptProjectFilesGivesTheSameCHM()
+        {
+            string doc = Documents.Guide(Documents.NewFolder());
+            Defaults(doc);
+            Generate(doc);
+            string chm = Generate(doc);
+            Assert.Equal("ITSF", File.ReadAllText(chm).Substring(0, 4));
+            Assert.Equal(new[] { "0 Cover", "0 Introduction", "1 Getting Started", "2 Details", "0 Reference" }, Tree(chm));
+            Assert.DoesNotContain("guide.chm", Project(chm, "guide.hhp").Split(new[] { "[FILES]" }, StringSplitOptions.None)[1]);
+        }
+
+        [Fact]
         public void WebFolderHasTheDefaultPageWithItsPanesAndPagesInTheChosenEncoding()
         {
             string doc = Documents.WebPage(Documents.NewFolder());
@@ -215,6 +240,29 @@ namespace WordToCHM.Tests
                 Assert.False(File.Exists(Path.Combine(folder, "missing.chm")));
                 Assert.StartsWith(Rs.Msg.WordInternalError, shown[1]);
                 Assert.True(generate.Enabled);
+            }
+            finally { Gui.Close(form); }
+        }
+
+        [Fact]
+        public void MainWindowGeneratesThePathTypedIntoTheBox()
+        {
+            string folder = Documents.NewFolder();
+            File.WriteAllText(Path.Combine(folder, "opened.chm"), "old");
+            Default form = Gui.OpenMain(Path.Combine(folder, "opened.docx"));
+            try
+            {
+                Button generate = Gui.Find<Button>(form, "btnGenerate");
+                Gui.Find<TextBox>(form, "tbxFileName").Text = Documents.WebPage(folder);
+                Assert.Empty(Gui.Answer(DialogResult.OK, () =>
+                {
+                    generate.PerformClick();
+                    Gui.WaitFor(() => generate.Enabled, 60);
+                }));
+                Assert.Equal("ITSF", File.ReadAllText(Path.Combine(folder, "web.chm")).Substring(0, 4));
+                Assert.Equal("old", File.ReadAllText(Path.Combine(folder, "opened.chm")));
+                Gui.Find<TextBox>(form, "tbxFileName").Text = "";
+                Assert.Equal(new[] { Rs.Msg.SelectWordDocument }, Gui.Answer(DialogResult.OK, () => generate.PerformClick()));
             }
             finally { Gui.Close(form); }
         }

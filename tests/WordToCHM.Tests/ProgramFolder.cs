@@ -19,6 +19,8 @@ namespace WordToCHM.Tests
 
         public ProgramFolder()
         {
+            // as Program.Main does
+            System.Text.Encoding.RegisterProvider(new Program.CodePages());
             foreach (string name in new[] { "Config.xml", "help.chm", "Language", "Templates", "music" })
                 Add(Path.Combine(Source, name), Path.Combine(Application.StartupPath, name));
             foreach (string name in new[] { "Settings.xml", "Copyright.xml", "copyright.xml", "Template.xml", "template.xml", "update" })

@@ -1,6 +1,5 @@
 using System.Data;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -100,6 +99,13 @@ namespace WordToCHM.Tests
                     text.Text = "Text of " + name;
                     Gui.Find<Button>(form, "btnAdd").PerformClick();
                 }
+                // kept across a restart
+                Gui.Close(form);
+                form = Gui.OpenMain();
+                Gui.Find<TabControl>(form, "tabControl1").SelectedTab = Gui.Find<TabPage>(form, "tpCopyright");
+                names = Gui.Find<ComboBox>(form, "cbxCopyright");
+                text = Gui.Find<TextBox>(form, "tbxCopyright");
+                Assert.Equal(new object[] { "Footer A", "Footer B" }, new System.Collections.ArrayList(names.Items).ToArray());
                 names.SelectedIndex = 0;
                 Assert.Equal("Text of Footer A", text.Text);
                 text.Text = "Edited text";
@@ -119,29 +125,49 @@ namespace WordToCHM.Tests
             finally { Gui.Close(form); }
         }
 
+        private static DataGridView TemplateGrid(Default form)
+        {
+            Gui.Find<TabControl>(form, "tabControl1").SelectedTab = Gui.Find<TabPage>(form, "tpTemplate");
+            return Gui.Find<DataGridView>(form, "dgvTemplate");
+        }
+
+        private static void Type(DataGridView grid, int column, string text)
+        {
+            grid.CurrentCell = grid[column, grid.Rows.Count - 1];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+        }
+
         [Fact]
-        public void TemplateRowIsAddedAndRemoved()
+        public void TemplateRowIsTypedIntoTheGridKeptAndRemoved()
         {
             Default form = Gui.OpenMain();
             try
             {
-                Gui.Find<TabControl>(form, "tabControl1").SelectedTab = Gui.Find<TabPage>(form, "tpTemplate");
-                DataGridView grid = Gui.Find<DataGridView>(form, "dgvTemplate");
-                Gui.Find<Button>(form, "btnNewTemp").PerformClick();
-                Assert.True(grid.AllowUserToAddRows);
-                ((DataTable)grid.DataSource).Rows.Add("Blue", "blue");
-                typeof(Default).GetMethod("dgvTemplate_CellEndEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { grid, new DataGridViewCellEventArgs(0, 1) });
+                DataGridView grid = TemplateGrid(form);
+                Button newTemplate = Gui.Find<Button>(form, "btnNewTemp");
+                newTemplate.PerformClick();
+                Type(grid, 0, "Blue");
+                Type(grid, 1, "blue");
+                grid.EndEdit();
                 Assert.Equal(2, ((DataTable)Gui.Find<ComboBox>(form, "cbxTemplate").DataSource).Rows.Count);
-                DataTable saved = new DataTable();
-                saved.ReadXml(Path.Combine(Application.StartupPath, "Template.xml"));
-                Assert.Equal(2, saved.Rows.Count);
 
+                // a name that exists is refused, and the unnamed new row is dropped on leaving it
+                newTemplate.PerformClick();
+                Type(grid, 0, "DEFAULT");
+                Assert.Equal(new[] { Rs.Msg.TemplateNameExists }, Gui.Answer(DialogResult.OK, () => grid.EndEdit()));
+                grid.CurrentCell = grid[0, 0];
+                Assert.Equal(2, grid.Rows.Count);
+
+                Gui.Close(form);
+                form = Gui.OpenMain();
+                grid = TemplateGrid(form);
+                Assert.Equal("blue", grid[1, 1].Value);
                 grid.ClearSelection();
                 grid.Rows[1].Selected = true;
-                Assert.Single(grid.SelectedRows);
                 var texts = Gui.Answer(DialogResult.OK, () => Gui.Find<Button>(form, "btnRemove").PerformClick());
                 Assert.Contains(Rs.Msg.ConfirmDeleteTemplate, texts);
-                saved = new DataTable();
+                DataTable saved = new DataTable();
                 saved.ReadXml(Path.Combine(Application.StartupPath, "Template.xml"));
                 Assert.Equal(1, saved.Rows.Count);
                 Assert.Single(Gui.Find<ComboBox>(form, "cbxTemplate").Items);
