@@ -3,10 +3,15 @@
 // the members that WelbeVan's Command.2.cs and Word2HTML.cs call. Opening a document and saving it
 // as a web page is handed to LibreOffice (soffice --headless --convert-to html); the result is
 // given the shape of Word's web pages that Word2HTML reads: the body inside
-// <div class=WordSection1>, pictures in the doc.files folder beside doc.htm, the chosen encoding.
+// <div class=WordSection1>, pictures in the doc.files folder beside doc.htm, the chosen encoding,
+// the list numbers of headings inside <![if !supportLists]>...<![endif]> (LibreOffice's XHTML
+// export tells which numbers those are), and the page header and footer in doc.files/header.htm,
+// named by the @page rule of WordSection1.
 // A document that already is a Word web page (.htm/.html with its .files folder) is saved through.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Net;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -186,7 +191,7 @@ namespace Microsoft.Office.Interop.Word
             }
             else
             {
-                html = Convert(filesDir);
+                html = Convert(filesDir, saveEncoding);
             }
             html = charsetRule.Replace(html, "charset=" + saveEncoding.WebName, 1);
             File.WriteAllText(target, html, saveEncoding);
@@ -195,24 +200,14 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>
         /// Runs LibreOffice on the document and shapes its HTML as Word's web pages are.
         /// </summary>
-        private string Convert(string filesDir)
+        private string Convert(string filesDir, Encoding encoding)
         {
             string work = Path.Combine(Path.GetTempPath(), "wordstub-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(work);
+            string numbers = Path.Combine(work, "numbers");
+            Directory.CreateDirectory(numbers);
             try
             {
-                ProcessStartInfo psi = new ProcessStartInfo("soffice",
-                    string.Format("--headless -env:UserInstallation=file://{0}/profile --convert-to html --outdir \"{0}\" \"{1}\"", work, path));
-                psi.UseShellExecute = false;
-                psi.RedirectStandardOutput = true;
-                psi.RedirectStandardError = true;
-                using (Process p = Process.Start(psi))
-                {
-                    p.StandardOutput.ReadToEnd();
-                    p.StandardError.ReadToEnd();
-                    p.WaitForExit();
-                }
-                string result = Path.Combine(work, Path.GetFileNameWithoutExtension(path) + ".html");
+                string result = Export(work, work, "html", ".html");
                 if (!File.Exists(result))
                     throw new IOException("Word could not open the document: " + path);
                 string html = File.ReadAllText(result, System.Text.Encoding.UTF8);
@@ -229,6 +224,10 @@ namespace Microsoft.Office.Interop.Word
                     "<meta http-equiv=Content-Type content=\"text/html; charset=utf-8\">", RegexOptions.IgnoreCase);
                 html = Regex.Replace(html, @"<meta name=""generator"" content=""([^""]*)""\s*/?>",
                     "<meta name=Generator content=\"$1\">", RegexOptions.IgnoreCase);
+                string xhtml = Export(work, numbers, "xhtml:XHTML Writer File:UTF8", ".xhtml");
+                if (File.Exists(xhtml))
+                    html = MarkListNumbers(html, File.ReadAllText(xhtml, System.Text.Encoding.UTF8));
+                html = MoveHeaderAndFooter(html, filesDir, encoding);
                 html = Regex.Replace(html, @"(<body[^>]*>)", "$1\r\n<div class=WordSection1>\r\n", RegexOptions.IgnoreCase);
                 return html.Replace("</body>", "</div>\r\n</body>");
             }
@@ -236,6 +235,82 @@ namespace Microsoft.Office.Interop.Word
             {
                 Directory.Delete(work, true);
             }
+        }
+
+        /// <summary>
+        /// Runs LibreOffice's export to format into folder and returns the file it is to write.
+        /// </summary>
+        private string Export(string work, string folder, string format, string extension)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("soffice",
+                string.Format("--headless -env:UserInstallation=file://{0}/profile --convert-to \"{1}\" --outdir \"{2}\" \"{3}\"", work, format, folder, path));
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            using (Process p = Process.Start(psi))
+            {
+                p.StandardOutput.ReadToEnd();
+                p.StandardError.ReadToEnd();
+                p.WaitForExit();
+            }
+            return Path.Combine(folder, Path.GetFileNameWithoutExtension(path) + extension);
+        }
+
+        /// <summary>
+        /// The HTML export writes a heading's list number as the heading's first text; the XHTML
+        /// export keeps it apart, in a span at the heading's start. Each heading whose text is such
+        /// a number and then the XHTML heading's text gets the number inside Word's marker; a
+        /// heading whose own text begins with digits keeps them.
+        /// </summary>
+        private static string MarkListNumbers(string html, string xhtml)
+        {
+            List<string[]> numbered = new List<string[]>();
+            foreach (Match m in Regex.Matches(xhtml, @"<h[1-6][^>]*>(?:<a [^>]*>)?<span[^>]*>([^<]+)</span>([\s\S]*?)</h[1-6]>"))
+                numbered.Add(new[] { m.Groups[1].Value.Trim(), m.Groups[2].Value });
+            int next = 0;
+            return Regex.Replace(html, @"(<h[1-6][^>]*>)([\s\S]*?</h[1-6]>)", h =>
+            {
+                for (int i = next; i < numbered.Count; i++)
+                {
+                    if (Text(h.Groups[2].Value) != Text(numbered[i][0] + numbered[i][1]))
+                        continue;
+                    next = i + 1;
+                    return h.Groups[1].Value + new Regex("^((?:\\s|<[^>]+>)*)" + Regex.Escape(numbered[i][0]) + "\\s*").Replace(h.Groups[2].Value,
+                        "$1<![if !supportLists]>" + numbered[i][0] + "&nbsp;<![endif]>", 1);
+                }
+                return h.Value;
+            }, RegexOptions.IgnoreCase);
+        }
+
+        private static string Text(string html)
+        {
+            return Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", "")), @"\s+", "");
+        }
+
+        /// <summary>
+        /// LibreOffice writes the page header and footer into the body as <div title="header"> and
+        /// <div title="footer">; Word writes them to doc.files/header.htm as the divs h1 and f1 that
+        /// the @page rule of WordSection1 names.
+        /// </summary>
+        private static string MoveHeaderAndFooter(string html, string filesDir, Encoding encoding)
+        {
+            StringBuilder divs = new StringBuilder();
+            StringBuilder rule = new StringBuilder();
+            foreach (string part in new[] { "header", "footer" })
+            {
+                Match m = Regex.Match(html, "<div title=\"" + part + "\">((?><div[^>]*>(?<n>)|</div>(?<-n>)|(?!<div[^>]*>|</div>).)*(?(n)(?!)))</div>", RegexOptions.Singleline);
+                if (!m.Success)
+                    continue;
+                html = html.Remove(m.Index, m.Length);
+                string id = part.Substring(0, 1) + "1";
+                divs.AppendFormat("<div style='mso-element:{0}' id={1}>\r\n{2}\r\n</div>\r\n", part, id, m.Groups[1].Value);
+                rule.AppendFormat(" mso-{0}:url(\"{1}/header.htm\") {2};", part, Path.GetFileName(filesDir), id);
+            }
+            if (divs.Length == 0)
+                return html;
+            File.WriteAllText(Path.Combine(filesDir, "header.htm"), "<html><head><meta http-equiv=Content-Type content=\"text/html; charset="
+                + encoding.WebName + "\"></head><body>\r\n" + divs + "</body></html>\r\n", encoding);
+            return new Regex("</style>", RegexOptions.IgnoreCase).Replace(html, "@page WordSection1 {" + rule + " }\r\n</style>", 1);
         }
 
         public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)

@@ -36,10 +36,39 @@ namespace WordToCHM.Tests
 
         public static string Docx(string folder, string name, string body)
         {
-            string html = Path.Combine(folder, name + ".html");
-            File.WriteAllText(html, "<html><head><meta charset=\"utf-8\"><title>" + name + "</title></head><body>" + body + "</body></html>");
+            return Docx(Path.Combine(folder, name + ".html"), "<html><head><meta charset=\"utf-8\"><title>" + name + "</title></head><body>" + body + "</body></html>");
+        }
+
+        /// <summary>
+        /// Heading 1 and Heading 2 numbered by their styles (1. Introduction, 1.1 Purpose,
+        /// 1.2 2024 Plans, 2. Usage), a Heading 2 left out of the numbering (3 Steps), a page header
+        /// and footer.
+        /// </summary>
+        public static string Numbered(string folder)
+        {
+            string level = "<text:outline-level-style text:level=\"{0}\" style:num-format=\"1\" style:num-suffix=\"{1}\" text:display-levels=\"{0}\"/>";
+            string h = "<text:h text:style-name=\"Heading_20_{0}\" text:outline-level=\"{0}\"{1}>{2}</text:h><text:p>{2} text</text:p>";
+            return Docx(Path.Combine(folder, "numbered.fodt"),
+                "<?xml version=\"1.0\" encoding=\"UTF-8\"?><office:document xmlns:office=\"urn:oasis:names:tc:opendocument:xmlns:office:1.0\" xmlns:style=\"urn:oasis:names:tc:opendocument:xmlns:style:1.0\" " +
+                "xmlns:text=\"urn:oasis:names:tc:opendocument:xmlns:text:1.0\" office:version=\"1.2\" office:mimetype=\"application/vnd.oasis.opendocument.text\"><office:styles>" +
+                "<style:style style:name=\"Heading_20_1\" style:display-name=\"Heading 1\" style:family=\"paragraph\" style:default-outline-level=\"1\"/>" +
+                "<style:style style:name=\"Heading_20_2\" style:display-name=\"Heading 2\" style:family=\"paragraph\" style:default-outline-level=\"2\"/>" +
+                "<text:outline-style style:name=\"Outline\">" + string.Format(level, 1, ".") + string.Format(level, 2, "") + "</text:outline-style></office:styles>" +
+                "<office:master-styles><style:master-page style:name=\"Standard\"><style:header><text:p>Guide header text</text:p></style:header>" +
+                "<style:footer><text:p>Guide footer text</text:p></style:footer></style:master-page></office:master-styles><office:body><office:text><text:p>Cover page</text:p>" +
+                string.Format(h, 1, "", "Introduction") + string.Format(h, 2, "", "Purpose") + string.Format(h, 2, "", "2024 Plans") +
+                string.Format(h, 2, " text:is-list-header=\"true\"", "3 Steps") + string.Format(h, 1, "", "Usage") + "</office:text></office:body></office:document>");
+        }
+
+        /// <summary>
+        /// The document LibreOffice makes of source (HTML or a flat ODF text) with content.
+        /// </summary>
+        private static string Docx(string source, string content)
+        {
+            string folder = Path.GetDirectoryName(source);
+            File.WriteAllText(source, content);
             ProcessStartInfo psi = new ProcessStartInfo("soffice", string.Format(
-                "--headless -env:UserInstallation=file:///tmp/w2c-test-profile --convert-to docx:\"MS Word 2007 XML\" --outdir \"{0}\" \"{1}\"", folder, html));
+                "--headless -env:UserInstallation=file:///tmp/w2c-test-profile --convert-to docx:\"MS Word 2007 XML\" --outdir \"{0}\" \"{1}\"", folder, source));
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;
@@ -49,8 +78,8 @@ namespace WordToCHM.Tests
                 p.StandardError.ReadToEnd();
                 p.WaitForExit();
             }
-            File.Delete(html);
-            return Path.Combine(folder, name + ".docx");
+            File.Delete(source);
+            return Path.ChangeExtension(source, ".docx");
         }
 
         private static string Picture()

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Text.RegularExpressions;
 using WelbeVan;
 using Xunit;
 
@@ -81,6 +82,36 @@ namespace WordToCHM.Tests
             DataRow setup = Outline().Select("Text = 'Setup'")[0];
             Assert.Equal("1.1", setup["NO"]);
             Assert.Equal(2, setup["ParentID"]);
+        }
+
+        [Fact]
+        public void DocxHeadingNumbersOfItsListNumberingAreWordsListNumbers()
+        {
+            Run(Documents.Numbered(Documents.NewFolder()), 0);
+            // Text, NO, NOAndText
+            var expected = new[] { ("Introduction", "1.", "1. Introduction"), ("Purpose", "1.1", "1.1 Purpose"), ("2024 Plans", "1.2", "1.2 2024 Plans"), ("3 Steps", "", "3 Steps") };
+            DataTable outline = Outline();
+            for (int i = 0; i < expected.Length; i++)
+            {
+                DataRow r = outline.Select("OutlineID = " + (i + 2))[0];
+                Assert.Equal(expected[i], ((string)r["Text"], r["NO"] as string ?? "", (string)r["NOAndText"]));
+            }
+            Assert.Matches(Regex.Escape(Word2HTML.mySplit.NumberStart) + "1.1.*" + Regex.Escape(Word2HTML.mySplit.NumberEnd) + "Purpose", Page("3.html"));
+        }
+
+        [Fact]
+        public void DocxPageHeaderAndFooterGoToTheHeaderTableNotThePages()
+        {
+            Run(Documents.Numbered(Documents.NewFolder()), 0);
+            DataTable section = new DataTable();
+            section.ReadXml(WelbeVan.Config.TempPath + "Section.xml");
+            DataTable header = new DataTable();
+            header.ReadXml(WelbeVan.Config.TempPath + "Header.xml");
+            Assert.Equal(("h1", "f1"), ((string)section.Rows[0]["Header"], (string)section.Rows[0]["Footer"]));
+            Assert.Contains("Guide header text", (string)header.Rows.Find("h1")["value"]);
+            Assert.Contains("Guide footer text", (string)header.Rows.Find("f1")["value"]);
+            foreach (string page in Directory.GetFiles(WelbeVan.Config.TempPath, "*.html"))
+                Assert.DoesNotMatch("Guide (header|footer) text", File.ReadAllText(page));
         }
 
         [Fact]
