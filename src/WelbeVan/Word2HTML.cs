@@ -229,6 +229,8 @@ namespace WelbeVan
 
                 // Whatever encoding the reader detected from a byte order mark replaces
                 // Config.FileEncoding, which later reads of head.txt and the header file rely on.
+                // The reader detects it on its first read, so Peek comes first.
+                sr.Peek();
                 Config.FileEncoding = sr.CurrentEncoding;
 
                 StreamWriter sw = new StreamWriter(Config.TempPath + "_doc.htm", false, Encoding.UTF8);
@@ -1613,118 +1615,124 @@ namespace WelbeVan
                 MsoEncoding encodingDef = MsoEncoding.msoEncodingWestern;
 
                 Microsoft.Office.Interop.Word._Document doc = app.Documents.Open(ref FileName, ref ConfirmConversions, ref ReadOnly, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing, ref Missing, ref Visible, ref Missing, ref Missing, ref Missing, ref Missing);
-                //打开后必须激活doc,才可以设置Encoding
-                doc.Activate();
+                // The document is closed even when the encoding lookup or SaveAs fails, so it
+                // does not stay open in Word.
                 try
                 {
-                    // The Hyperlink Base property is emptied through late binding so saved links
-                    // are not prefixed with a base path; failures are ignored.
-                    object o1 = doc.BuiltInDocumentProperties;
-                    Type t1 = o1.GetType();
-                    string[] pNames = new string[] { "Hyperlink Base" };
-                    for (int i = 0; i < pNames.Length; i++)
+                    //打开后必须激活doc,才可以设置Encoding
+                    doc.Activate();
+                    try
                     {
-                        object o2 = t1.InvokeMember("Item",
-                            System.Reflection.BindingFlags.GetProperty,
-                            null, o1, new Object[] { pNames[i] });
-                        Type t2 = o2.GetType();
-                        t2.InvokeMember("Value",
-                            System.Reflection.BindingFlags.SetProperty,
-                            null, o2, new object[] { "" });
-                    }
-                }
-                catch
-                {
-                }
-
-                Encoding enSaveEncoding = null;
-                Encoding enTextEncoding = null;
-                Encoding enWebEncoding = null;
-
-                // -1 marks an encoding that is not set; it is not passed to GetEncoding.
-                if ((int)saveEncoding != -1)
-                    enSaveEncoding = Encoding.GetEncoding((int)saveEncoding);
-
-                if ((int)doc.TextEncoding != -1)
-                    enTextEncoding = Encoding.GetEncoding((int)doc.TextEncoding);
-
-                if ((int)doc.WebOptions.Encoding != -1)
-                    enWebEncoding = Encoding.GetEncoding((int)doc.WebOptions.Encoding);
-
-                // Priority is the caller's encoding, then Config.MsoEncoding when it is non-zero,
-                // then one chosen from the document's text and web encodings.
-                if (enSaveEncoding == null)
-                {
-                    if (Config.MsoEncoding == 0)
-                    {
-                        if (enTextEncoding == null && enWebEncoding == null)
-                            msoEncoding = encodingDef;
-                        else
+                        // The Hyperlink Base property is emptied through late binding so saved links
+                        // are not prefixed with a base path; failures are ignored.
+                        object o1 = doc.BuiltInDocumentProperties;
+                        Type t1 = o1.GetType();
+                        string[] pNames = new string[] { "Hyperlink Base" };
+                        for (int i = 0; i < pNames.Length; i++)
                         {
-                            if (enTextEncoding == null)
-                                msoEncoding = (MsoEncoding)(doc.WebOptions.Encoding);//web页面的编码
+                            object o2 = t1.InvokeMember("Item",
+                                System.Reflection.BindingFlags.GetProperty,
+                                null, o1, new Object[] { pNames[i] });
+                            Type t2 = o2.GetType();
+                            t2.InvokeMember("Value",
+                                System.Reflection.BindingFlags.SetProperty,
+                                null, o2, new object[] { "" });
+                        }
+                    }
+                    catch
+                    {
+                    }
 
-                            if (enWebEncoding == null)
-                                msoEncoding = (MsoEncoding)(doc.TextEncoding);//文档的编码
+                    Encoding enSaveEncoding = null;
+                    Encoding enTextEncoding = null;
+                    Encoding enWebEncoding = null;
 
-                            if (!(enTextEncoding == null || enWebEncoding == null))
+                    // -1 marks an encoding that is not set; it is not passed to GetEncoding.
+                    if ((int)saveEncoding != -1)
+                        enSaveEncoding = Encoding.GetEncoding((int)saveEncoding);
+
+                    if ((int)doc.TextEncoding != -1)
+                        enTextEncoding = Encoding.GetEncoding((int)doc.TextEncoding);
+
+                    if ((int)doc.WebOptions.Encoding != -1)
+                        enWebEncoding = Encoding.GetEncoding((int)doc.WebOptions.Encoding);
+
+                    // Priority is the caller's encoding, then Config.MsoEncoding when it is non-zero,
+                    // then one chosen from the document's text and web encodings.
+                    if (enSaveEncoding == null)
+                    {
+                        if (Config.MsoEncoding == 0)
+                        {
+                            if (enTextEncoding == null && enWebEncoding == null)
+                                msoEncoding = encodingDef;
+                            else
                             {
-                                if (enTextEncoding == enWebEncoding)
-                                    msoEncoding = (MsoEncoding)(doc.TextEncoding);
-                                else if (enTextEncoding.IsSingleByte && enWebEncoding.IsSingleByte)
+                                if (enTextEncoding == null)
+                                    msoEncoding = (MsoEncoding)(doc.WebOptions.Encoding);//web页面的编码
+
+                                if (enWebEncoding == null)
+                                    msoEncoding = (MsoEncoding)(doc.TextEncoding);//文档的编码
+
+                                if (!(enTextEncoding == null || enWebEncoding == null))
                                 {
-                                    if (enWebEncoding == Encoding.GetEncoding((int)encodingDef))
-                                        msoEncoding = (MsoEncoding)(doc.WebOptions.Encoding);//web页面的编码
+                                    if (enTextEncoding == enWebEncoding)
+                                        msoEncoding = (MsoEncoding)(doc.TextEncoding);
+                                    else if (enTextEncoding.IsSingleByte && enWebEncoding.IsSingleByte)
+                                    {
+                                        if (enWebEncoding == Encoding.GetEncoding((int)encodingDef))
+                                            msoEncoding = (MsoEncoding)(doc.WebOptions.Encoding);//web页面的编码
+                                        else
+                                            msoEncoding = (MsoEncoding)(doc.TextEncoding);
+                                    }
                                     else
-                                        msoEncoding = (MsoEncoding)(doc.TextEncoding);
-                                }
-                                else
-                                {
-                                    // When only one is single-byte the multi-byte encoding is
-                                    // chosen, and when both are multi-byte the text encoding is
-                                    // chosen.
-                                    if (enTextEncoding.IsSingleByte)
-                                        msoEncoding = (MsoEncoding)(doc.WebOptions.Encoding);
-                                    else
-                                        msoEncoding = (MsoEncoding)(doc.TextEncoding);
-                                    if (!enTextEncoding.IsSingleByte && !enWebEncoding.IsSingleByte)
-                                        msoEncoding = (MsoEncoding)(doc.TextEncoding);
+                                    {
+                                        // When only one is single-byte the multi-byte encoding is
+                                        // chosen, and when both are multi-byte the text encoding is
+                                        // chosen.
+                                        if (enTextEncoding.IsSingleByte)
+                                            msoEncoding = (MsoEncoding)(doc.WebOptions.Encoding);
+                                        else
+                                            msoEncoding = (MsoEncoding)(doc.TextEncoding);
+                                        if (!enTextEncoding.IsSingleByte && !enWebEncoding.IsSingleByte)
+                                            msoEncoding = (MsoEncoding)(doc.TextEncoding);
+                                    }
                                 }
                             }
                         }
+                        else
+                            msoEncoding = (MsoEncoding)(Config.MsoEncoding);
                     }
                     else
-                        msoEncoding = (MsoEncoding)(Config.MsoEncoding);
+                        msoEncoding = (MsoEncoding)(saveEncoding);
+
+                    doc.WebOptions.Encoding = msoEncoding;
+
+                    // The document takes the application's default web options, so the saved HTML
+                    // follows those settings.
+                    DefaultWebOptions dwo = app.DefaultWebOptions();
+                    if (dwo != null)
+                    {
+
+                        doc.WebOptions.TargetBrowser = dwo.TargetBrowser;
+                        doc.WebOptions.AllowPNG = dwo.AllowPNG;
+
+                        doc.WebOptions.OptimizeForBrowser = dwo.OptimizeForBrowser;
+                        doc.WebOptions.RelyOnVML = dwo.RelyOnVML;
+                        doc.WebOptions.RelyOnCSS = dwo.RelyOnCSS;
+                        doc.WebOptions.OrganizeInFolder = dwo.OrganizeInFolder;
+                        doc.WebOptions.UseLongFileNames = dwo.UseLongFileNames;
+                        doc.WebOptions.ScreenSize = dwo.ScreenSize;
+                        doc.WebOptions.PixelsPerInch = dwo.PixelsPerInch;
+
+                    }
+
+
+                    DocumentSaveAs(doc, savePath, saveFormat, msoEncoding);
                 }
-                else
-                    msoEncoding = (MsoEncoding)(saveEncoding);
-
-                doc.WebOptions.Encoding = msoEncoding;
-
-                // The document takes the application's default web options, so the saved HTML
-                // follows those settings.
-                DefaultWebOptions dwo = app.DefaultWebOptions();
-                if (dwo != null)
+                finally
                 {
-
-                    doc.WebOptions.TargetBrowser = dwo.TargetBrowser;
-                    doc.WebOptions.AllowPNG = dwo.AllowPNG;
-
-                    doc.WebOptions.OptimizeForBrowser = dwo.OptimizeForBrowser;
-                    doc.WebOptions.RelyOnVML = dwo.RelyOnVML;
-                    doc.WebOptions.RelyOnCSS = dwo.RelyOnCSS;
-                    doc.WebOptions.OrganizeInFolder = dwo.OrganizeInFolder;
-                    doc.WebOptions.UseLongFileNames = dwo.UseLongFileNames;
-                    doc.WebOptions.ScreenSize = dwo.ScreenSize;
-                    doc.WebOptions.PixelsPerInch = dwo.PixelsPerInch;
-
+                    doc.Close(ref Missing, ref Missing, ref Missing);
                 }
-
-
-                DocumentSaveAs(doc, savePath, saveFormat, msoEncoding);
-
-
-                doc.Close(ref Missing, ref Missing, ref Missing);
 
                 return msoEncoding;
             }
