@@ -73,9 +73,7 @@ namespace WordToCHM
             ansis.Add(720, 1256);
             ansis.Add(28596, 1256);
             ansis.Add(10004, 1256);
-            // This entry maps to 0, and GetANSICodePage returns that 0 unchanged. A caller has to
-            // cope with 0 as a result.
-            ansis.Add(20285, 0);
+            ansis.Add(20285, 1252);
             ansis.Add(20420, 1256);
             ansis.Add(20871, 1252);
             ansis.Add(1149, 1252);

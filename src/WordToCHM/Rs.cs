@@ -20,8 +20,8 @@ namespace WordToCHM
         
         /// <summary>
         /// Resolves a key to display text and never returns null for a found or missing row. Order:
-        /// no table gives the key itself; a matching row gives its Text column; a miss on a dotted
-        /// key gives the part after the dot; anything else gives the key.
+        /// no table gives the key itself; a matching row gives its Text column; a miss, or a row
+        /// without text, on a dotted key gives the part after the dot; anything else gives the key.
         /// </summary>
         private static string GetValue(String key)
         {
@@ -30,7 +30,7 @@ namespace WordToCHM
             // ReadXml has one only if the file's schema declares it, otherwise Find throws a
             // MissingPrimaryKeyException.
             System.Data.DataRow row = Lang.Rows.Find(key);
-            if (row != null)
+            if (row != null && !row.IsNull("Text"))
                 return (string)row["Text"];
 
             // Missing group entries fall back to the bare label, so "Reg.注册" shows as "注册". A key

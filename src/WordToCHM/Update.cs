@@ -202,6 +202,7 @@ namespace WordToCHM.UI
         private string serviceUrl = "";
         public bool Exit = false;
         public bool CloseExit = false;
+        private readonly Thread uiThread = Thread.CurrentThread;
         #endregion
         #region Methods
         /// <summary>
@@ -220,7 +221,7 @@ namespace WordToCHM.UI
         /// </summary>
         private void testServer()
         {
-            lbxFileList.Items.Insert(0, Rs.Update.ConnectingServer);
+            RunOnUIThread(delegate { lbxFileList.Items.Insert(0, Rs.Update.ConnectingServer); });
             try
             {
                 string appPath = Application.StartupPath + "\\";
@@ -246,13 +247,13 @@ namespace WordToCHM.UI
                     }
                     if (localfile.Rows.Find(Filter((string)dr[0])) == null)
                     {
-                        lbxFileList.Items.Add(Filter((string)dr[0]));
+                        RunOnUIThread(delegate { lbxFileList.Items.Add(Filter((string)dr[0])); });
                         this.files.Add((string)dr[0]);
                         continue;
                     }
                     if ((string)localfile.Rows.Find(Filter((string)dr[0]))[1] != (string)dr[1])
                     {
-                        lbxFileList.Items.Add(Filter((string)dr[0]));
+                        RunOnUIThread(delegate { lbxFileList.Items.Add(Filter((string)dr[0])); });
                         this.files.Add((string)dr[0]);
                         continue;
                     }
@@ -260,18 +261,21 @@ namespace WordToCHM.UI
                 }
                 #endregion
                 #endregion
-                lbxFileList.Items.RemoveAt(0);
-                if (files.Count > 0)
+                RunOnUIThread(delegate
                 {
-                    lbxFileList.Items.Insert(0, Rs.Update.FilesToUpdate);
-                    btnStartUpdate.Enabled = true;
-                }
-                else { lbxFileList.Items.Add(Rs.Update.AlreadyLatest); }
+                    lbxFileList.Items.RemoveAt(0);
+                    if (files.Count > 0)
+                    {
+                        lbxFileList.Items.Insert(0, Rs.Update.FilesToUpdate);
+                        btnStartUpdate.Enabled = true;
+                    }
+                    else { lbxFileList.Items.Add(Rs.Update.AlreadyLatest); }
+                });
 
             }
             catch (Exception ex)
             {
-                lbxFileList.Items.Add(Rs.Update.Error + ex.Message);
+                RunOnUIThread(delegate { lbxFileList.Items.Add(Rs.Update.Error + ex.Message); });
             }
 
         }
@@ -280,34 +284,50 @@ namespace WordToCHM.UI
         /// </summary>
         private void Start()
         {
-            totalBar.Minimum = 0;
-            totalBar.Maximum = files.Count;
-            totalBar.Step = 1;
-            string path = Application.StartupPath + "\\update\\";
-            for (int i = 0; i < files.Count; i++)
+            RunOnUIThread(delegate
             {
-                string url = files[i].ToString();
-                string localpath = Path.GetDirectoryName(path + url);
-
-                if (!Directory.Exists(localpath))
+                totalBar.Minimum = 0;
+                totalBar.Maximum = files.Count;
+                totalBar.Step = 1;
+            });
+            string path = Application.StartupPath + "\\update\\";
+            try
+            {
+                for (int i = 0; i < files.Count; i++)
                 {
-                    Directory.CreateDirectory(localpath);
+                    string url = files[i].ToString();
+                    string localpath = Path.GetDirectoryName(path + url);
+
+                    if (!Directory.Exists(localpath))
+                    {
+                        Directory.CreateDirectory(localpath);
+                    }
+                    RunOnUIThread(delegate { labFileName.Text = Rs.Update.DownloadFile + Filter(url); });
+                    DownFile(string.Format("{0}/update1.1/files/", serviceUrl) + url.Replace("\\", "/"), path + url);
+                    url = Filter(url);
+
+
+                    string localfile = Application.StartupPath + "\\" + url;
+                    Directory.CreateDirectory(Path.GetDirectoryName(localfile));
+                    if (Path.GetFileName(localfile).ToLower() == "wordtochm.exe")
+                    {
+                        if (File.Exists(Application.StartupPath + "\\~wordtochm.exe")) { File.Delete(Application.StartupPath + "\\~wordtochm.exe"); }                    File.Move(Application.StartupPath + "\\WordToCHM.exe", Application.StartupPath + "\\~WordToCHM.exe");
+                    }
+                    if (File.Exists(localfile)) { File.Delete(localfile); }
+
+                    File.Move(path + url, Application.StartupPath + "\\" + url);
+                    RunOnUIThread(delegate { totalBar.Value = i + 1; });
                 }
-                labFileName.Text = Rs.Update.DownloadFile + Filter(url);
-                DownFile(string.Format("{0}/update1.1/files/", serviceUrl) + url.Replace("\\", "/"), path + url);
-                url = Filter(url);
-
-
-                string localfile = Application.StartupPath + "\\" + url;
-                Directory.CreateDirectory(Path.GetDirectoryName(localfile));
-                if (Path.GetFileName(localfile).ToLower() == "wordtochm.exe")
+            }
+            catch (Exception ex)
+            {
+                // 下载或替换失败时列出错误，可再次更新
+                RunOnUIThread(delegate
                 {
-                    if (File.Exists(Application.StartupPath + "\\~wordtochm.exe")) { File.Delete(Application.StartupPath + "\\~wordtochm.exe"); }                    File.Move(Application.StartupPath + "\\WordToCHM.exe", Application.StartupPath + "\\~WordToCHM.exe");
-                }
-                if (File.Exists(localfile)) { File.Delete(localfile); }
-
-                File.Move(path + url, Application.StartupPath + "\\" + url);
-                totalBar.Value = i + 1;
+                    lbxFileList.Items.Add(Rs.Update.Error + ex.Message);
+                    btnStartUpdate.Enabled = true;
+                });
+                return;
             }
             MessageBox.Show(Rs.Update.UpdateSucceeded);
             this.CloseExit = false;
@@ -320,57 +340,83 @@ namespace WordToCHM.UI
         /// </summary>
         /// <param name="Url">下载文件的URL</param>
         /// <param name="savePath">保存路径</param>
-        private void DownFile(string Url, string savePath)
+        /// <param name="tries">连接提前断开时还可尝试的次数</param>
+        private void DownFile(string Url, string savePath, int tries = 3)
         {
-            WebClient MyWebClient = new WebClient();
-            long totalBytes;
-            WebRequest myrq = WebRequest.Create(Url);
-            using (WebResponse wr = myrq.GetResponse())
+            using (WebClient MyWebClient = new WebClient())
             {
-                totalBytes = wr.ContentLength;
-                if (totalBytes <= 0)
+                long totalBytes;
+                WebRequest myrq = WebRequest.Create(Url);
+                using (WebResponse wr = myrq.GetResponse())
                 {
-                    wr.Close();
-                    return;
-                }
+                    totalBytes = wr.ContentLength;
+                    if (totalBytes <= 0)
+                    {
+                        // 没有长度（如分块传输）或空文件：写入收到的全部内容
+                        using (FileStream fs = new FileStream(Filter(savePath), FileMode.Create, FileAccess.Write))
+                            wr.GetResponseStream().CopyTo(fs);
+                        wr.Close();
+                        return;
+                    }
 
-            }
-            fileBar.Minimum = 0;
-            fileBar.Maximum = (int)totalBytes;
-            fileBar.Step = 1;
-            int total = 0;
-            Stream sr = MyWebClient.OpenRead(Url);
-            StreamReader text = new StreamReader(sr);
-            Byte[] mbyte = new Byte[totalBytes];
-            int allmaxbyte = mbyte.Length;
-            int startbyte = 0;
-            bool successb = true;
-            while (allmaxbyte > 0)
-            {
-                int m = sr.Read(mbyte, startbyte, allmaxbyte);
-                if (m == 0)
-                {
-                    successb = false;
-                    break;
                 }
-                startbyte += m;
-                allmaxbyte -= m;
-                total += m;
-                if (!(total > totalBytes)) fileBar.Value = total;
-                labFileSize.Text = startbyte / 1024 + "/" + totalBytes / 1024 + "Kb";
+                RunOnUIThread(delegate
+                {
+                    fileBar.Minimum = 0;
+                    fileBar.Maximum = (int)totalBytes;
+                    fileBar.Step = 1;
+                });
+                int total = 0;
+                Stream sr = MyWebClient.OpenRead(Url);
+                StreamReader text = new StreamReader(sr);
+                Byte[] mbyte = new Byte[totalBytes];
+                int allmaxbyte = mbyte.Length;
+                int startbyte = 0;
+                bool successb = true;
+                try
+                {
+                    while (allmaxbyte > 0)
+                    {
+                        int m = sr.Read(mbyte, startbyte, allmaxbyte);
+                        if (m == 0)
+                        {
+                            successb = false;
+                            break;
+                        }
+                        startbyte += m;
+                        allmaxbyte -= m;
+                        total += m;
+                        RunOnUIThread(delegate
+                        {
+                            if (!(total > totalBytes)) fileBar.Value = total;
+                            labFileSize.Text = startbyte / 1024 + "/" + totalBytes / 1024 + "Kb";
+                        });
+                    }
+                }
+                finally
+                {
+                    sr.Close();
+                }
+                if (successb)
+                {
+                    using (FileStream fs = new FileStream(Filter(savePath), FileMode.Create, FileAccess.Write))
+                        fs.Write(mbyte, 0, startbyte);
+                }
+                else
+                {
+                    if (tries <= 1) throw new IOException("The connection closed before the whole file arrived: " + Url);
+                    DownFile(Url, savePath, tries - 1);
+                }
             }
-            if (successb)
-            {
-                FileStream fs = new FileStream(Filter(savePath), FileMode.OpenOrCreate, FileAccess.Write);
-                fs.Write(mbyte, 0, startbyte);
-                sr.Close();
-                fs.Close();
-            }
-            else
-            {
-                sr.Close();
-                DownFile(Url, savePath);
-            }
+        }
+        /// <summary>
+        /// 在创建窗体的线程上更新控件；窗体关闭后不再更新。
+        /// （Mono 在 Load 中 InvokeRequired 仍为 false，所以按线程判断，并用 BeginInvoke 等待完成）
+        /// </summary>
+        private void RunOnUIThread(MethodInvoker action)
+        {
+            if (Thread.CurrentThread == uiThread) action();
+            else if (IsHandleCreated) EndInvoke(BeginInvoke(action));
         }
         /// <summary>
         /// 过滤
@@ -492,6 +538,7 @@ namespace WordToCHM.UI
                     }
                     else
                     {
+                        response.Close();
                         return null;
                     }
                 }

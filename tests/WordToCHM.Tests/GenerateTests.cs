@@ -253,6 +253,9 @@ namespace WordToCHM.Tests
             try
             {
                 Button generate = Gui.Find<Button>(form, "btnGenerate");
+                // the run ends on its own thread; the window turns its button back on on the window's
+                System.Threading.Thread enabledOn = null;
+                generate.EnabledChanged += delegate { if (generate.Enabled) enabledOn = System.Threading.Thread.CurrentThread; };
                 Gui.Find<TextBox>(form, "tbxFileName").Text = Documents.WebPage(folder);
                 Assert.Empty(Gui.Answer(DialogResult.OK, () =>
                 {
@@ -261,6 +264,7 @@ namespace WordToCHM.Tests
                 }));
                 Assert.Equal("ITSF", File.ReadAllText(Path.Combine(folder, "web.chm")).Substring(0, 4));
                 Assert.Equal("old", File.ReadAllText(Path.Combine(folder, "opened.chm")));
+                Assert.Same(System.Threading.Thread.CurrentThread, enabledOn);
                 Gui.Find<TextBox>(form, "tbxFileName").Text = "";
                 Assert.Equal(new[] { Rs.Msg.SelectWordDocument }, Gui.Answer(DialogResult.OK, () => generate.PerformClick()));
             }

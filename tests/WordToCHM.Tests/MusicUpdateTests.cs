@@ -69,11 +69,17 @@ namespace WordToCHM.Tests
         {
             Config.Language = Language.en;
             Config.USAServiceUrl = serviceUrl;
-            form = new UI.Update();
-            form.Show();
-            ListBox list = Gui.Find<ListBox>(form, "lbxFileList");
-            Gui.WaitFor(() => list.Items.Count > 0 && ((string)list.Items[0] != Rs.Update.ConnectingServer || ((string)list.Items[list.Items.Count - 1]).StartsWith(Rs.Update.Error)), 30);
-            return list;
+            // the dialog checks on its own thread, and changes its list on the window's
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                form = new UI.Update();
+                form.Show();
+                ListBox list = Gui.Find<ListBox>(form, "lbxFileList");
+                Gui.WaitFor(() => list.Items.Count > 0 && ((string)list.Items[0] != Rs.Update.ConnectingServer || ((string)list.Items[list.Items.Count - 1]).StartsWith(Rs.Update.Error)), 30);
+                return list;
+            }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
         }
 
         [Fact]
@@ -84,6 +90,7 @@ namespace WordToCHM.Tests
             File.Copy(Path.Combine(Application.StartupPath, "Language", "zh-CN.xml"), Path.Combine(folder, "Language", "zh-CN.xml"));
             File.WriteAllText(Path.Combine(folder, "Language", "en.xml"), "<changed />");
             File.WriteAllText(Path.Combine(folder, "readme.txt"), "new file");
+            File.WriteAllText(Path.Combine(folder, "empty.txt"), "");
             int port = FreePort();
             UpdateServer server = new UpdateServer(folder, port);
             server.Start();
@@ -92,17 +99,21 @@ namespace WordToCHM.Tests
             {
                 ListBox list = CheckForUpdates("http://127.0.0.1:" + port, out form);
                 Assert.Equal(Rs.Update.FilesToUpdate, list.Items[0]);
-                Assert.Equal(new[] { "Language\\en.xml", "readme.txt" }, new[] { (string)list.Items[1], (string)list.Items[2] }.OrderBy(s => s));
+                Assert.Equal(new[] { "empty.txt", "Language\\en.xml", "readme.txt" }, new[] { (string)list.Items[1], (string)list.Items[2], (string)list.Items[3] }.OrderBy(s => s));
                 Assert.True(Gui.Find<Button>(form, "btnStartUpdate").Enabled);
                 // the download step of Start update, without the restart that follows it
                 MethodInfo down = typeof(UI.Update).GetMethod("DownFile", BindingFlags.Instance | BindingFlags.NonPublic);
                 string target = Path.Combine(Documents.NewFolder(), "en.xml");
-                down.Invoke(form, new object[] { "http://127.0.0.1:" + port + "/update1.1/files/Language/en.xml", target });
+                down.Invoke(form, new object[] { "http://127.0.0.1:" + port + "/update1.1/files/Language/en.xml", target, 3 });
                 Assert.Equal("<changed />", File.ReadAllText(target));
+                // a file of no bytes comes with no length to read up to
+                down.Invoke(form, new object[] { "http://127.0.0.1:" + port + "/update1.1/files/empty.txt", target, 3 });
+                Assert.Equal("", File.ReadAllText(target));
                 Gui.Close(form);
 
                 File.Delete(Path.Combine(folder, "Language", "en.xml"));
                 File.Delete(Path.Combine(folder, "readme.txt"));
+                File.Delete(Path.Combine(folder, "empty.txt"));
                 list = CheckForUpdates("http://127.0.0.1:" + port, out form);
                 Assert.Equal(new object[] { Rs.Update.AlreadyLatest }, new System.Collections.ArrayList(list.Items).ToArray());
                 Assert.False(Gui.Find<Button>(form, "btnStartUpdate").Enabled);
