@@ -1,6 +1,6 @@
 // STAND-IN for Microsoft Word's automation API (Microsoft.Office.Interop.Word and
 // Microsoft.Office.Core). Word is a host program these machines lack, so this assembly holds only
-// the members that WelbeVan's Command.2.cs and Word2HTML.cs call. Opening a document and saving it
+// the members that WelbeVan's Command.Start.cs and Word2HTML.cs call. Opening a document and saving it
 // as a web page is handed to LibreOffice (soffice --headless --convert-to html); the result is
 // given the shape of Word's web pages that Word2HTML reads: the body inside
 // <div class=WordSection1>, pictures in the doc.files folder beside doc.htm, the chosen encoding,
