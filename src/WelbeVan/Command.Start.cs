@@ -111,7 +111,7 @@ namespace WelbeVan
 		private void WordOpen(string tempPath,string fileName)
 		{
             ApplicationClass wordF = null;
-			string saa = tempPath+"doc.htm" ;
+			string htmlPath = tempPath+"doc.htm" ;
 			// -1 is passed through as the MsoEncoding argument, and the same value is kept if
 			// ChangeDoc never returns.
 			MsoEncoding Encoding = (MsoEncoding)(-1);
@@ -144,7 +144,7 @@ namespace WelbeVan
 				OnWordOpened(new WordOpenedEventArgs(defWebOpti));
 
 				//打开后分离出html
-				Encoding = MSWord.ChangeDoc(wordF,fileName,saa,WdSaveFormat.wdFormatHTML, (MsoEncoding)(-1));
+				Encoding = MSWord.ChangeDoc(wordF,fileName,htmlPath,WdSaveFormat.wdFormatHTML, (MsoEncoding)(-1));
 
 				//创建接收图片的目录
 				try

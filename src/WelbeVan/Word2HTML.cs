@@ -239,44 +239,40 @@ namespace WelbeVan
 
                 int i = 0;
 
-                StringBuilder hmtl = new StringBuilder();
+                StringBuilder html = new StringBuilder();
                 while ((tempStr = sr.ReadLine()) != null)
                 {
                     tempStr = tempStr.Trim();
 
                     if (!String.IsNullOrEmpty(tempStr))
                     {
-                        string text = (tempStr);
-                        if (!String.IsNullOrEmpty(text))
+                        // The output is flushed to disk every 10000 non-empty lines, so the
+                        // whole document is never held in one builder; i restarts at 1 because
+                        // the line that triggered the flush is already in the new builder.
+                        if (i < 10000)
                         {
-                            // The output is flushed to disk every 10000 non-empty lines, so the
-                            // whole document is never held in one builder; i restarts at 1 because
-                            // the line that triggered the flush is already in the new builder.
-                            if (i < 10000)
-                            {
-                                // Arrange puts blank lines around head, body, table, heading,
-                                // paragraph and div tags, so the second pass can recognise each of
-                                // these by how the trimmed line starts.
-                                hmtl.Append(Arrange(tempStr) + " ");
-                                i++;
-                            }
-                            else
-                            {
-                                sw.Write(hmtl.ToString());
-                                hmtl = new StringBuilder();
-                                hmtl.Append(Arrange(tempStr) + " ");
-                                i = 1;
-                            }
+                            // Arrange puts blank lines around head, body, table, heading,
+                            // paragraph and div tags, so the second pass can recognise each of
+                            // these by how the trimmed line starts.
+                            html.Append(Arrange(tempStr) + " ");
+                            i++;
+                        }
+                        else
+                        {
+                            sw.Write(html.ToString());
+                            html = new StringBuilder();
+                            html.Append(Arrange(tempStr) + " ");
+                            i = 1;
                         }
                     }
                 }
                 sr.Close();
 
-                sw.Write(hmtl.ToString());
+                sw.Write(html.ToString());
                 sw.Close();
 
                 i = 0;
-                hmtl = null;
+                html = null;
 
                 File.Delete(bodyPath);
                 File.Move(Config.TempPath + "_doc.htm", Config.TempPath + "doc.htm");
@@ -301,7 +297,6 @@ namespace WelbeVan
                 while ((tempStr = sr.ReadLine()) != null)
                 {
                     tempStr = tempStr.Trim();
-                    if (String.IsNullOrEmpty(tempStr)) continue;
                     if (String.IsNullOrEmpty(tempStr)) continue;
 
                     if (tempStr.StartsWith("<head"))
@@ -333,13 +328,13 @@ namespace WelbeVan
                     }
                     else if (tempStr.StartsWith("<div "))
                     {
-                        Match divss = Regex.Match(tempStr,
+                        Match sectionDiv = Regex.Match(tempStr,
                             @"<div .*?class=\s*(Section|WordSection)(?<SectionID>\d+)[^>]*>",
                             RegexOptions.IgnoreCase);
-                        if (divss.Success)
+                        if (sectionDiv.Success)
                         {
 
-                            int _sectionID = Int32.Parse(divss.Groups["SectionID"].Value);
+                            int _sectionID = Int32.Parse(sectionDiv.Groups["SectionID"].Value);
 
                             // Only the first section div opens the cover page 1.html; later
                             // section divs just record a section row and change sectionId, so
@@ -371,7 +366,7 @@ namespace WelbeVan
 
                             DataRow dr = dtSection.NewRow();
                             dr["SectionID"] = _sectionID;
-                            dr["DivTag"] = Tools.FilterHTML(divss.Value);
+                            dr["DivTag"] = Tools.FilterHTML(sectionDiv.Value);
                             dtSection.Rows.Add(dr);
                             sectionId = _sectionID;
                             continue;
@@ -762,10 +757,9 @@ namespace WelbeVan
                     DataRow[] drs = dtArrange.Select("LayerIndex < " + Config.LayerCount, "OutlineID asc");
                     foreach (DataRow dr in drs)
                     {
-                        DataRow myRow = dr;
                         DataRow newRow = dtNew.NewRow();
                         foreach (DataColumn c in dtArrange.Columns)
-                            newRow[c.ColumnName] = myRow[c.ColumnName];
+                            newRow[c.ColumnName] = dr[c.ColumnName];
                         dtNew.Rows.Add(newRow);
                     }
                     dtArrange = dtNew;
@@ -845,9 +839,9 @@ namespace WelbeVan
 
                 sr.Close();
 
-                ChearPageNumbers2007(ref code);
+                ClearPageNumbers2007(ref code);
 
-                code = ChearPageNumbers2003(code);
+                code = ClearPageNumbers2003(code);
 
                 DataTable dt = GetHFSchema();
 
@@ -1036,7 +1030,7 @@ namespace WelbeVan
             /// </summary>
             /// <param name="content"></param>
             /// <returns></returns>
-            private static string ChearPageNumbers2007(ref string content)
+            private static string ClearPageNumbers2007(ref string content)
             {
                 return Tools.GetHighElement(ref content, "w:Sdt", "", false, "DocPartType=\"Page Numbers +");
             }
@@ -1046,14 +1040,14 @@ namespace WelbeVan
             /// </summary>
             /// <param name="html"></param>
             /// <returns></returns>
-            public static string ChearPageNumbers2003(string html)
+            public static string ClearPageNumbers2003(string html)
             {
                 //<!--[if supportFields]><span style='mso-element:field-begin'></span>PAGE   \* MERGEFORMAT<span style='mso-element:field-end'></span><![endif]-->
                 return Regex.Replace(html, @"(?i)<!-*\[if supportFields\]>(?<body>.*?)<!\[endif\]-*>",
-                    new MatchEvaluator(ChearPageNumber), RegexOptions.Singleline);
+                    new MatchEvaluator(ClearPageNumber), RegexOptions.Singleline);
             }
 
-            private static string ChearPageNumber(Match m)
+            private static string ClearPageNumber(Match m)
             {
                 string str = m.Value;
                 //<!--[if supportFields]><span style='mso-element:field-begin'></span>PAGE   \* MERGEFORMAT<span style='mso-element:field-end'></span><![endif]-->
@@ -1114,7 +1108,7 @@ namespace WelbeVan
             public static void Save(DataTable dtOutline, Command com)
             {
                 _dtOutline = dtOutline;
-                GC.Collect(); ;
+                GC.Collect();
                 HtmlTemplate ht = GetHtmlTemplate(dtOutline, com);  //获取单页面Html
                 OptimizationPage(ht.Title, dtOutline, com);//优化各页面Html
                 //切换章节
@@ -1360,7 +1354,7 @@ namespace WelbeVan
                             else
                                 tempStr = code;
 
-                            r["ExistContent"] = (Tools.IsExistContent(tempStr) ? 1 : 0) == 1;
+                            r["ExistContent"] = Tools.IsExistContent(tempStr);
                         }
 
                         if (!Config.IsReg)
@@ -1668,21 +1662,21 @@ namespace WelbeVan
                             else
                             {
                                 if (enTextEncoding == null)
-                                    msoEncoding = (MsoEncoding)(doc.WebOptions.Encoding);//web页面的编码
+                                    msoEncoding = doc.WebOptions.Encoding;//web页面的编码
 
                                 if (enWebEncoding == null)
-                                    msoEncoding = (MsoEncoding)(doc.TextEncoding);//文档的编码
+                                    msoEncoding = doc.TextEncoding;//文档的编码
 
                                 if (!(enTextEncoding == null || enWebEncoding == null))
                                 {
                                     if (enTextEncoding == enWebEncoding)
-                                        msoEncoding = (MsoEncoding)(doc.TextEncoding);
+                                        msoEncoding = doc.TextEncoding;
                                     else if (enTextEncoding.IsSingleByte && enWebEncoding.IsSingleByte)
                                     {
                                         if (enWebEncoding == Encoding.GetEncoding((int)encodingDef))
-                                            msoEncoding = (MsoEncoding)(doc.WebOptions.Encoding);//web页面的编码
+                                            msoEncoding = doc.WebOptions.Encoding;//web页面的编码
                                         else
-                                            msoEncoding = (MsoEncoding)(doc.TextEncoding);
+                                            msoEncoding = doc.TextEncoding;
                                     }
                                     else
                                     {
@@ -1690,11 +1684,11 @@ namespace WelbeVan
                                         // chosen, and when both are multi-byte the text encoding is
                                         // chosen.
                                         if (enTextEncoding.IsSingleByte)
-                                            msoEncoding = (MsoEncoding)(doc.WebOptions.Encoding);
+                                            msoEncoding = doc.WebOptions.Encoding;
                                         else
-                                            msoEncoding = (MsoEncoding)(doc.TextEncoding);
+                                            msoEncoding = doc.TextEncoding;
                                         if (!enTextEncoding.IsSingleByte && !enWebEncoding.IsSingleByte)
-                                            msoEncoding = (MsoEncoding)(doc.TextEncoding);
+                                            msoEncoding = doc.TextEncoding;
                                     }
                                 }
                             }
@@ -1703,7 +1697,7 @@ namespace WelbeVan
                             msoEncoding = (MsoEncoding)(Config.MsoEncoding);
                     }
                     else
-                        msoEncoding = (MsoEncoding)(saveEncoding);
+                        msoEncoding = saveEncoding;
 
                     doc.WebOptions.Encoding = msoEncoding;
 
