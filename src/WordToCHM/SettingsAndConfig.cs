@@ -427,8 +427,7 @@ namespace WordToCHM
             DataSet set = new DataSet();
             set.DataSetName = "ds";
             set.ReadXml(Application.StartupPath + @"\Settings.xml");
-            DataTable table = set.Tables[0];
-            settings = table;
+            settings = set.Tables[0];
         }
 
         private static void SetValue(string name, object value)
@@ -704,8 +703,7 @@ namespace WordToCHM
         {
             DataSet set = new DataSet();
             set.ReadXml(Application.StartupPath + @"\Config.xml");
-            DataTable table = set.Tables[0];
-            config = table;
+            config = set.Tables[0];
         }
 
         private static void SetValue(string columnName, object value)

@@ -295,7 +295,7 @@ namespace WordToCHM.UI
             {
                 for (int i = 0; i < files.Count; i++)
                 {
-                    string url = files[i].ToString();
+                    string url = files[i];
                     string localpath = Path.GetDirectoryName(path + url);
 
                     if (!Directory.Exists(localpath))
